@@ -77,6 +77,14 @@ public class SelectLevels : MonoBehaviour {
 
 	}
 
+	public void SelectedMode (Button btn) {
+
+		PlayerPrefs.SetString ("SelectedMode", btn.name);
+
+		Application.LoadLevel (2);
+
+	}
+
 
 
 	void Play () {
