@@ -138,7 +138,7 @@ namespace UnityEngine {
 
 		internal override bool Dead => dead || (!(transform.parent is null) && transform.parent.gameObject.Dead);
 		public bool activeSelf => active;
-		public bool activeInHierarchy => !Dead && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => !dead && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive (bool value) { active = value; }
 		public T GetComponent<T> () => components.OfType<T> ().FirstOrDefault ();
 
