@@ -48,7 +48,7 @@ public class BallMovement : MonoBehaviour {
     }
     void OnMouseDrag()
     {   
-        strpos = Input.mousePosition;
+        endpos = Input.mousePosition;
         // An unchanged direction gap from the press point since last frame means the pointer held
         // still.
         if(CheckMagnitude(strpos,endpos)==Magnitude)

@@ -143,7 +143,7 @@ public class ScoreAndSound : MonoBehaviour {
 		
 	void targetachieved () {
 
-		if (timelimit == 0) {
+		if (!IsGameStop) {
 			
 		    Applause.Play ();
 

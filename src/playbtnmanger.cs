@@ -59,6 +59,7 @@ public class playbtnmanger : MonoBehaviour {
 		} else {
 			if (PausePanel.activeSelf) {
 
+				AdsManager.HideBanner ();
 				SaS.GamePause ();
 				PausePanel.SetActive (false);
 

@@ -234,7 +234,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void MouseDragsTheBallAndThrowsFromWhereItStopped () {
+	public void MouseDragsTheBallAndThrowsFromThePressOrWhereItStopped () {
 		Assert.Contains ("speed is", Play (1, AmatureLevel1 + "; mouse down 400 188; wait 50; mouse drag 400 300; mouse drag 400 300; mouse up 600 300"));
 		Assert.Equal (2.44f, Ball.transform.position.y, 2);
 		Assert.Equal (4, Ball.transform.position.z, 2);
@@ -243,6 +243,10 @@ public class GameTests {
 
 		Then ("mouse down 400 300; mouse up 400 300");
 		Moving (0, 0.5f, 0.5f);
+
+		// Released where the drag left it, without a stop: the throw is measured from the press.
+		Play (1, AmatureLevel1 + "; mouse down 400 188; mouse drag 400 300; mouse up 400 300");
+		Assert.True (Ball.velocity.y > 20);
 	}
 
 	[Fact]
