@@ -92,11 +92,11 @@ public class BallMovement : MonoBehaviour {
     float RadianToDegree(float radian)
     {
        
-        return radian*57.29578f;
+        return radian*Mathf.Rad2Deg;
     }
     float DegreeToRadian(float degree)
     {
-        return degree *0.017453292f;
+        return degree *Mathf.Deg2Rad;
     }
     Vector3 GetForceFrom(Vector3 fromPos, Vector3 toPos)
     {
