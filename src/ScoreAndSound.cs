@@ -135,7 +135,7 @@ public class ScoreAndSound : MonoBehaviour {
 		AdsManager.ShowBanner();
 	}
 
-	public bool SetOver () {
+	public bool IsOver () {
 
 		return IsGameStop;
 

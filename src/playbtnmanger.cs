@@ -52,7 +52,7 @@ public class playbtnmanger : MonoBehaviour {
 
 	public void Pause () {
 
-		if (SaS.SetOver ()) {
+		if (SaS.IsOver ()) {
 
 			print ("Game over panel is active");
 
