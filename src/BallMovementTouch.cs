@@ -76,7 +76,7 @@ public class BallMovementTouch : MonoBehaviour {
 				 case TouchPhase.Moved:
 						if (IsBallHit == true) {
 							StopPhysics ();
-							MousePos = new Vector3 (touch.position.x, touch.position.y, CalCultateDifference (Camera.main.transform.position.z, this.transform.position.z));
+							MousePos = new Vector3 (touch.position.x, touch.position.y, CalculateDifference (Camera.main.transform.position.z, this.transform.position.z));
 							MousePos = Camera.main.ScreenToWorldPoint (MousePos);
 
 							if (MousePos.x > MinX && MousePos.x < MaxX) {
@@ -128,7 +128,7 @@ public class BallMovementTouch : MonoBehaviour {
 		endpos = P2Vec;
 		endTime=Time.time;
 
-		CalSpeed = Distance (strpos,endpos) / CalCultateDifference (endTime, startTime);
+		CalSpeed = Distance (strpos,endpos) / CalculateDifference (endTime, startTime);
 
 		return CalSpeed;
 
@@ -200,7 +200,7 @@ public class BallMovementTouch : MonoBehaviour {
 		return vec;
 	}
 
-	float CalCultateDifference (float ValA, float ValB) {
+	float CalculateDifference (float ValA, float ValB) {
 
 		return Mathf.Abs (ValA - ValB);
 	}
@@ -236,7 +236,7 @@ public class BallMovementTouch : MonoBehaviour {
 			GroundSound.Play ();
 		}
 
-	} // Co_lision Loop
+	} // Collision Loop
 
 
 } // class
